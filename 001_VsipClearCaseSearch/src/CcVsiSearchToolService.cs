@@ -13,6 +13,7 @@ namespace Vsip.ClearCaseSearch
     using IOleInPlaceComponentUIManager = Microsoft.VisualStudio.Shell.Interop.IOleInPlaceComponentUIManager;
     using IOleInPlaceFrame = Microsoft.VisualStudio.OLE.Interop.IOleInPlaceFrame;
 using CcVsiSearchDefs.Interop;
+using CcVsiInterfaces.Interop;
 
 	/// <summary>
 	/// Service class that implements ICCVsiSearchToolwin and

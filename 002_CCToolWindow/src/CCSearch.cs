@@ -103,6 +103,29 @@ namespace CCToolWindow
 		}
 
 		/// <summary>
+		/// This returns whether the given path is an automatic view
+		/// </summary>
+		/// <param name="searchPath">The specified path</param>
+		/// <returns>true if the given path is an automatic view</returns>
+		public bool isInsideAutomaticView(string searchPath)
+		{
+			CCServices ccServices = CCServices.GetClearCaseServices;
+			IClearCase clearCaseSvc=ccServices.GetClearCaseSvc;			
+			int hr;
+			VSI_VIEW_INFO viewInfo = new VSI_VIEW_INFO();
+			try
+			{
+				viewInfo.nRequestKind = (int) CC_REQUEST_KIND.CC_REQUEST_IS_ELEMENT;
+				clearCaseSvc.GetViewInfo(searchPath, ref viewInfo, out hr);
+				if(viewInfo.eViewType == VSI_VIEW_TYPE.VSI_VIEW_TYPE_AUTOMATIC)
+					return true;
+				return false;
+			}
+			catch(Exception ex) {}
+			return false;
+		}
+
+		/// <summary>
 		/// This returns whether the given path is a snapshot view
 		/// </summary>
 		/// <param name="searchPath">The specified path</param>
