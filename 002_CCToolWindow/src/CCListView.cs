@@ -126,15 +126,17 @@ namespace CCToolWindow
                 Columns.Add(allColumns[index]);
             }
 
-            for (int index = 0; index < Columns.Count; index++)
-            {
-                Columns[index].Width = colWidths[index];
-            }
-
+            // The widths are copied before they are applied: setting a column's width can raise
+            // ColumnWidthChanged, whose handler records the width in columnWidths.
             columnWidths = new int[allColumns.Length];
             for (int i = 0; i < allColumns.Length; i++)
             {
                 columnWidths[i] = colWidths[i];
+            }
+
+            for (int index = 0; index < Columns.Count; index++)
+            {
+                Columns[index].Width = colWidths[index];
             }
 
             ResourceManager rm = new System.Resources.ResourceManager("CCToolWindow.Resources.CCToolWindowStrings", this.GetType().Assembly);
