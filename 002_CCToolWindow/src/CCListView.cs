@@ -41,6 +41,7 @@ namespace CCToolWindow
         private int[] columnWidths;
         private ArrayList dIndexes;
         private ImageList iconImageList;
+        private ArrayList watchedItems = new ArrayList();
 
         private IContainer components;
         private bool isLeafname = false;
@@ -223,9 +224,10 @@ namespace CCToolWindow
                 for (int index = 0; index < listViewItems.Count; index++)
                 {
                     ccCacheElem = (CcCacheElem)listViewItems[index].Tag;
-                    uint watchCookie = (uint)(int)Marshal.GetIUnknownForObject(listViewItems[index]);
+                    uint watchCookie = getWatchCookie(listViewItems[index]);
                     ccCacheElem.Unwatch(watchCookie);
                 }
+                watchedItems.Clear();
             }
             catch (System.NullReferenceException)
             {
@@ -570,7 +572,7 @@ namespace CCToolWindow
                     item.Tag = ccCache;
 
                     // Watch the cache
-                    uint watchCookie = (uint)(int)Marshal.GetIUnknownForObject(item);
+                    uint watchCookie = getWatchCookie(item);
                     ccCache.Watch(ccService.ListenerCookie, watchCookie);
 
                     // Add the item to the list view
@@ -868,8 +870,31 @@ namespace CCToolWindow
 
         public string getLeafName(string pathName)
         {
-            int lastIndex = pathName.LastIndexOfAny("\\".ToCharArray());
+            int lastIndex = pathName.LastIndexOfAny(new char[] { '\\', Path.DirectorySeparatorChar });
             return pathName.Substring(lastIndex + 1);
+        }
+
+        // A watch cookie is 32 bits wide, too narrow for an object's address on a 64-bit runtime:
+        // a row's cookie is its number in watchedItems, the same each time it is asked for.
+        internal uint getWatchCookie(ListViewItem item)
+        {
+            int index = watchedItems.IndexOf(item);
+            if (index < 0)
+            {
+                index = watchedItems.Add(item);
+            }
+            return (uint)index + 1;
+        }
+
+        // The row watched under a cookie, or null when that row is no longer in the list
+        internal ListViewItem getWatchedItem(uint watchCookie)
+        {
+            if (watchCookie == 0 || watchCookie > watchedItems.Count)
+            {
+                return null;
+            }
+            ListViewItem item = (ListViewItem)watchedItems[(int)watchCookie - 1];
+            return item.ListView == this ? item : null;
         }
 
         #endregion Data Methods

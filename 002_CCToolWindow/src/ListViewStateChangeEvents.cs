@@ -1,8 +1,8 @@
 /*
  * Receives element change notifications and keeps the matching rows of the list view current. An
  * update rewrites the visible columns or drops the row, a removed name drops the row, and a rename
- * changes its text. Each callback gets its row back from the watch cookie, which holds the address
- * of the row's ListViewItem given when the element was watched. The set and order of columns comes
+ * changes its text. Each callback gets its row back from the watch cookie, which the list view
+ * gave the row's ListViewItem when the element was watched. The set and order of columns comes
  * from DisplayedIndexes, which must be set before the first update arrives. Rows dropped here also
  * have their watch cancelled and are removed from the shared cache element list in CCServices.
  */
@@ -87,16 +87,16 @@ namespace CCToolWindow
             if (pCacheElem == null)
                 return;
 
-            // WCookie.  It can contain a value that corresponds to the address for a .NET object.
-            // If the it is not zero, a .NET object is associated with this change.
+            // WCookie.  It can contain the watch cookie of a row of the list view.
+            // If the it is not zero, a row is associated with this change.
             // WCookie corresponds to an HCookie contained in an interface of the underlying C++ element.
 
             // The value of a WCookie is specified when the client watches the appropriate event
-            // in the method Watch.  The address of the ListViewItem for this element was
+            // in the method Watch.  The watch cookie of the ListViewItem for this element was
             // associated with the watch.
             //
-            // Here we obtain that ListViewItem directly by converting the WCookie to a .NET object
-            ListViewItem ccListViewItem = (ListViewItem)Marshal.GetObjectForIUnknown((System.IntPtr)WCookie);
+            // Here we obtain that ListViewItem from the list view by its watch cookie
+            ListViewItem ccListViewItem = ccListView.getWatchedItem(WCookie);
 
             // Only update the item in the list if is still in the list.
             if (ccListViewItem == null)
@@ -294,16 +294,16 @@ namespace CCToolWindow
         /// </summary>
         public void ElementRmname(uint WCookie, CcCacheElem pCacheElem)
         {
-            // WCookie.  It can contain a value that corresponds to the address for a .NET object.
-            // If the it is not zero, a .NET object is associated with this change.
+            // WCookie.  It can contain the watch cookie of a row of the list view.
+            // If the it is not zero, a row is associated with this change.
             // WCookie corresponds to an HCookie contained in an interface of the underlying C++ element.
 
             // The value of a WCookie is specified when the client watches the appropriate event
-            // in the method Watch.  The address of the ListViewItem for this element was
+            // in the method Watch.  The watch cookie of the ListViewItem for this element was
             // associated with the watch.
             //
-            // Here we obtain that ListViewItem directly by converting the WCookie to a .NET object
-            ListViewItem ccListViewItem = (ListViewItem)Marshal.GetObjectForIUnknown((System.IntPtr)WCookie);
+            // Here we obtain that ListViewItem from the list view by its watch cookie
+            ListViewItem ccListViewItem = ccListView.getWatchedItem(WCookie);
 
             // Only update the item in the list if is still in the list.
             if (ccListViewItem == null)
@@ -350,16 +350,16 @@ namespace CCToolWindow
         /// </summary>
         public void ElementRename(uint WCookie, CcCacheElem pCacheElem, string bstrNewName)
         {
-            // WCookie.  It can contain a value that corresponds to the address for a .NET object.
-            // If the it is not zero, a .NET object is associated with this change.
+            // WCookie.  It can contain the watch cookie of a row of the list view.
+            // If the it is not zero, a row is associated with this change.
             // WCookie corresponds to an HCookie contained in an interface of the underlying C++ element.
 
             // The value of a WCookie is specified when the client watches the appropriate event
-            // in the method Watch.  The address of the ListViewItem for this element was
+            // in the method Watch.  The watch cookie of the ListViewItem for this element was
             // associated with the watch.
             //
-            // Here we obtain that ListViewItem directly by converting the WCookie to a .NET object
-            ListViewItem ccListViewItem = (ListViewItem)Marshal.GetObjectForIUnknown((System.IntPtr)WCookie);
+            // Here we obtain that ListViewItem from the list view by its watch cookie
+            ListViewItem ccListViewItem = ccListView.getWatchedItem(WCookie);
 
             // Only update the item in the list if is still in the list.
             if (ccListViewItem == null)
