@@ -1244,6 +1244,8 @@ namespace Vsip.ClearCaseSearch
                     }
                     cmbSearchFolder.Items.Insert(0, activeProjectFolder);
                     cmbSearchFolder.SelectedIndex = 0;
+                    // Under Mono the text stays when the entry chosen was already the first one
+                    cmbSearchFolder.Text = activeProjectFolder;
                 }
                 catch (NullReferenceException)
                 {

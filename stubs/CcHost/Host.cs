@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using CcVsiInterfaces.Interop;
 
 namespace CcHost
@@ -28,6 +29,8 @@ namespace CcHost
         private readonly Dictionary<uint, Listener> listeners = new Dictionary<uint, Listener>();
         private readonly Dictionary<string, FileSystemWatcher> watchers = new Dictionary<string, FileSystemWatcher>();
         private uint lastListenerCookie;
+        private string createdPath;
+        private DateTime createdTime;
 
         public Host()
         {
@@ -290,6 +293,7 @@ namespace CcHost
                 FileSystemWatcher watcher = new FileSystemWatcher(root);
                 watcher.IncludeSubdirectories = true;
                 watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName;
+                watcher.Created += onCreated;
                 watcher.Deleted += onDeleted;
                 watcher.Renamed += onRenamed;
                 watcher.EnableRaisingEvents = true;
@@ -307,38 +311,72 @@ namespace CcHost
             return elem != null && elem.Watches.Count > 0 ? elem : null;
         }
 
+        private void onCreated(object sender, FileSystemEventArgs e)
+        {
+            lock (sync)
+            {
+                createdPath = e.FullPath;
+                createdTime = DateTime.UtcNow;
+            }
+        }
+
+        /// <summary>
+        /// Mono's watcher reports a rename as a creation and a deletion: a watched element deleted
+        /// within half a second of a creation, before or after, was renamed to the created path.
+        /// </summary>
         private void onDeleted(object sender, FileSystemEventArgs e)
         {
             CcHostElem elem = watchedElem(e.FullPath);
-            if (elem != null)
+            if (elem == null)
             {
-                notify(elem, (events, cookie) => events.ElementRmname(cookie, elem));
+                return;
             }
+            DateTime deleted = DateTime.UtcNow;
+            Task.Delay(500).ContinueWith(task =>
+            {
+                string newPath;
+                lock (sync)
+                {
+                    newPath = createdPath != null && Math.Abs((createdTime - deleted).TotalMilliseconds) < 500 ? createdPath : null;
+                }
+                if (newPath != null)
+                {
+                    renamed(elem, e.FullPath, newPath);
+                }
+                else
+                {
+                    notify(elem, (events, cookie) => events.ElementRmname(cookie, elem));
+                }
+            });
         }
 
         private void onRenamed(object sender, RenamedEventArgs e)
         {
             CcHostElem elem = watchedElem(e.OldFullPath);
-            if (elem == null)
+            if (elem != null)
             {
-                return;
+                renamed(elem, e.OldFullPath, e.FullPath);
             }
+        }
+
+        private void renamed(CcHostElem elem, string oldPath, string newPath)
+        {
             // The element keeps its record under the new name.
             ViewRecord view = elem.View;
             Dictionary<string, string> record = elem.Record;
             lock (sync)
             {
-                elems.Remove(e.OldFullPath);
-                elem.Path = e.FullPath;
-                elems[e.FullPath] = elem;
+                elems.Remove(oldPath);
+                elem.Path = newPath;
+                elems[newPath] = elem;
             }
             if (record != null)
             {
-                view.Elements.Remove(view.Relative(e.OldFullPath));
-                view.Elements[view.Relative(e.FullPath)] = record;
+                view.Elements.Remove(view.Relative(oldPath));
+                view.Elements[view.Relative(newPath)] = record;
                 view.Save();
             }
-            notify(elem, (events, cookie) => events.ElementRename(cookie, elem, e.FullPath));
+            notify(elem, (events, cookie) => events.ElementRename(cookie, elem, newPath));
         }
     }
 }
