@@ -1180,6 +1180,7 @@ namespace Vsip.ClearCaseSearch
         {
             splitContainer1.Panel1Collapsed = true;
             tsbSearchOptions.Checked = false;
+            tsmiSearchOptions.Checked = false;
         }
 
         // this method gives the flat style -> highlighted nice box around the cross
@@ -1198,7 +1199,9 @@ namespace Vsip.ClearCaseSearch
         // as the search folder
         private void cmbSearchFolder_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (cmbSearchFolder.SelectedItem.Equals(strBrowse))
+            // While the list is still dropped down, SelectionChangeCommitted has yet to handle the
+            // browse entry (Mono raises this event first); with no entry selected there is none.
+            if (strBrowse.Equals(cmbSearchFolder.SelectedItem) && !cmbSearchFolder.DroppedDown)
             {
                 cmbSearchFolder.SelectedItem = prevDisplayedText;
             }

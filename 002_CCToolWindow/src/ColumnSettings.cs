@@ -149,6 +149,13 @@ namespace CCToolWindow
                     displayedColumnIndexesLAN.Add(i);
                 }
 
+                displayedColumnIndexesWAN.Clear();
+
+                foreach (int i in tempDisplayedColumnIndexesWAN)
+                {
+                    displayedColumnIndexesWAN.Add(i);
+                }
+
                 DialogResult = System.Windows.Forms.DialogResult.Cancel;
                 this.Hide();
             }
