@@ -206,6 +206,7 @@ namespace ClearCaseSearch.Tests
                 Assert.False(split.Panel1Collapsed);
                 gui.Find<Button>("btnX").PerformClick();
                 Assert.True(split.Panel1Collapsed);
+                Assert.False(((ToolStripMenuItem)gui.List.ContextMenuStrip.Items["tsmiSearchOptions"]).Checked);
             }
         }
 

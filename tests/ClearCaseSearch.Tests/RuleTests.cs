@@ -1,0 +1,255 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CCToolWindow;
+using Xunit;
+
+namespace ClearCaseSearch.Tests
+{
+    /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+    public class RuleTests
+    {
+        private static string[] names(Gui gui)
+        {
+            return gui.Column(0).Select(Path.GetFileName).ToArray();
+        }
+
+        [Fact]
+        public void ViewKindChecksOfCCSearch()
+        {
+            CCToolWindow.CCSearch search = new CCToolWindow.CCSearch();
+            foreach (string kind in new[] { "dynamic", "snapshot", "web", "dynamic web", "automatic", "unknown" })
+            {
+                string view = Fixture.MakeView("kind = " + kind, "a/");
+                string folder = Path.Combine(view, "a");
+                Assert.Equal(kind == "dynamic", search.isInsideDynamicView(folder));
+                Assert.Equal(kind == "snapshot", search.isInsideSnaphotView(folder));
+                Assert.Equal(kind.Contains("web"), search.isInsideWANView(folder));
+                Assert.Equal(kind == "automatic", search.isInsideAutomaticView(folder));
+                Assert.Equal(kind == "unknown", search.isNonView(folder));
+                Assert.Equal(view, search.getViewRoot(folder));
+            }
+            string outside = Fixture.TempDir();
+            Assert.True(search.isNonView(outside));
+            Assert.Equal("", search.getViewRoot(outside));
+        }
+
+        [Fact]
+        public void FolderOptionsNarrowOrWidenTheSearch()
+        {
+            string view = Fixture.MakeView("kind = dynamic; [v1/d/x.c]; checkout = reserved; [v1/d/sub/y.c]; checkout = reserved; " +
+                "[v1/z.c]; checkout = reserved; [v2/w.c]; checkout = reserved", "v1/d/x.c", "v1/d/sub/y.c", "v1/z.c", "v2/w.c");
+            using (Gui gui = new Gui())
+            {
+                Func<string, string[]> search = option =>
+                {
+                    gui.Find<RadioButton>(option).Checked = true;
+                    gui.Search(Path.Combine(view, "v1", "d"));
+                    return names(gui);
+                };
+                Assert.Equal(new[] { "x.c" }, search("rbNo"));
+                Assert.Equal(new[] { "y.c", "x.c" }, search("rbSubfolders"));
+                Assert.Equal(new[] { "y.c", "x.c", "z.c" }, search("rbAllFolders"));
+                Assert.Equal(new[] { "y.c", "x.c", "z.c", "w.c" }, search("rbAllVOBs"));
+            }
+        }
+
+        [Fact]
+        public void HijackedAreSoughtOnlyInSnapshotAndWebViews()
+        {
+            string snapshot = Fixture.SnapshotView();
+            string dynamicView = Fixture.SnapshotView("dynamic");
+            string automatic = Fixture.SnapshotView("automatic");
+            using (Gui gui = new Gui())
+            {
+                CheckBox hijacked = gui.Find<CheckBox>("cbHijackedFiles");
+                GroupBox folders = gui.Find<GroupBox>("gbAdditionalFolders");
+                gui.Control.getSearchFolderComboBox().Text = snapshot;
+                Fixture.WaitFor(() => hijacked.Enabled);
+                hijacked.Checked = true;
+                gui.Control.getSearchFolderComboBox().Text = automatic;
+                Fixture.WaitFor(() => !folders.Enabled && !hijacked.Enabled);
+                gui.Search(dynamicView);
+                Assert.True(folders.Enabled);
+                Assert.Equal(new[] { "co.c" }, names(gui));
+                gui.Search(snapshot);
+                Assert.Equal(new[] { "co.c", "hj.c" }, names(gui));
+            }
+        }
+
+        [Fact]
+        public void StateTextsOfLanAndWanViews()
+        {
+            string web = Fixture.MakeView("kind = web; [a.c]; checkout = reserved; [b.c]; hijacked = yes", "a.c", "b.c");
+            string snapshot = Fixture.MakeView("kind = snapshot; [a.c]; checkout = unreserved", "a.c");
+            using (Gui gui = new Gui())
+            {
+                gui.Search(web);
+                Assert.Equal(new[] { "checked out" }, gui.Column(2));
+                gui.Search(snapshot);
+                Assert.Equal(new[] { "checked out (unreserved)" }, gui.Column(2));
+            }
+        }
+
+        [Fact]
+        public void StateChangesUpdateOrDropTheRows()
+        {
+            string view = Fixture.MakeView("kind = snapshot; [a.c]; checkout = reserved; [b.c]; checkout = unreserved; " +
+                "[c.c]; hijacked = yes; [d.c]; hijacked = yes", "a.c", "b.c", "c.c", "d.c", "e.txt");
+            using (Gui gui = new Gui())
+            {
+                gui.Find<CheckBox>("cbViewPrivateFiles").Checked = true;
+                gui.Control.getSearchFolderComboBox().Text = view;
+                Fixture.WaitFor(() => gui.Find<CheckBox>("cbHijackedFiles").Enabled);
+                gui.Find<CheckBox>("cbHijackedFiles").Checked = true;
+                gui.Search(view);
+                gui.Select("a.c");
+                gui.Click(gui.Tool("tsbUndoCO"));
+                gui.Select("b.c");
+                gui.Click(gui.Tool("tsbReserve"));
+                gui.Select("c.c");
+                gui.Click(gui.Menu("tsmiUndoHJ"));
+                gui.Select("d.c");
+                gui.Click(gui.Tool("tsbCheckOut"));
+                gui.Select("e.txt");
+                gui.Click(gui.Tool("tsbAddToSC"));
+                Assert.Equal(new[] { "b.c", "d.c", "e.txt" }, names(gui));
+                Assert.Equal(Enumerable.Repeat("checked out (reserved)", 3), gui.Column(2));
+                // The rows dropped are gone from the shared list too: a rewrite of the rows keeps each on its element.
+                gui.Click(gui.Tool("tsbLeafname"));
+                Assert.Equal(new[] { "b.c", "d.c", "e.txt" }, gui.Column(0));
+            }
+        }
+
+        [Fact]
+        public void ColumnSettingsKeepNameFirstAndCancelRestores()
+        {
+            ColumnSettings settings = new ColumnSettings(new[] { "Name", "Kind", "State", "Activity", "View", "When" });
+            settings.DisplayedColumnIndexesLAN = new ArrayList { 0, 1, 2 };
+            settings.DisplayedColumnIndexesWAN = new ArrayList { 0, 1 };
+            settings.updateAvailableColumnsListBox();
+            settings.updateDisplayedColumnsListBox();
+            settings.Show();
+            Application.DoEvents();
+            Func<string, Button> button = name => (Button)settings.Controls.Find(name, true)[0];
+            ListBox displayed = (ListBox)settings.Controls.Find("lbDisplayedColumns1", true)[0];
+            displayed.SelectedIndex = 0;
+            Assert.False(button("btnRemove1").Enabled || button("btnMoveUp1").Enabled || button("btnMoveDown1").Enabled);
+            displayed.SelectedIndex = 1;
+            Assert.False(button("btnMoveUp1").Enabled);
+            button("btnMoveDown1").PerformClick();
+            Assert.Equal(new ArrayList { 0, 2, 1 }, settings.DisplayedColumnIndexesLAN);
+            button("btnRemoveAll1").PerformClick();
+            Assert.Equal(new ArrayList { 0 }, settings.DisplayedColumnIndexesLAN);
+            button("btnAddAll1").PerformClick();
+            Assert.Equal(6, settings.DisplayedColumnIndexesLAN.Count);
+            settings.SelectedTab = 1;
+            Application.DoEvents();
+            ((ListBox)settings.Controls.Find("lbAvailableColumns2", true)[0]).SelectedItem = "View";
+            button("btnAdd2").PerformClick();
+            Assert.Equal(new ArrayList { 0, 1, 4 }, settings.DisplayedColumnIndexesWAN);
+            button("btnCancel1").PerformClick();
+            Assert.Equal(new ArrayList { 0, 1, 2 }, settings.DisplayedColumnIndexesLAN);
+            Assert.Equal(new ArrayList { 0, 1 }, settings.DisplayedColumnIndexesWAN);
+            settings.Dispose();
+        }
+
+        [Fact]
+        public void SelectionRulesOfToolStripAndMenu()
+        {
+            string web = Fixture.MakeView("kind = web; [a.c]; checkout = reserved; [b.c]; hijacked = yes", "a.c", "b.c");
+            string snapshot = Fixture.SnapshotView();
+            string disconnected = Fixture.MakeView("kind = web; disconnected = yes; [a.c]; checkout = reserved", "a.c");
+            using (Gui gui = new Gui())
+            {
+                gui.Control.getSearchFolderComboBox().Text = web;
+                Fixture.WaitFor(() => gui.Find<CheckBox>("cbHijackedFiles").Enabled);
+                gui.Find<CheckBox>("cbHijackedFiles").Checked = true;
+                gui.Search(web);
+                gui.Select("a.c");
+                Assert.True(gui.Tool("tsbCheckIn").Enabled && gui.Tool("tsbUndoCO").Enabled);
+                Assert.False(gui.Tool("tsbReserve").Enabled || gui.Tool("tsbUnreserve").Enabled);
+                gui.Select("b.c");
+                Assert.True(gui.Tool("tsbCheckOut").Enabled && gui.Tool("tsbCompare").Enabled);
+
+                gui.Search(snapshot);
+                gui.Select("hj.c");
+                Assert.False(gui.Tool("tsbCompare").Enabled);
+                Fixture.Host.UseCTEPreference = true;
+                gui.Select("co.c");
+                gui.Select("hj.c");
+                Fixture.Host.UseCTEPreference = false;
+                Assert.True(gui.Tool("tsbCompare").Enabled);
+                gui.Select("co.c", "hj.c");
+                Assert.True(gui.Tool("tsbCheckIn").Enabled && gui.Tool("tsbUnreserve").Enabled && gui.Tool("tsbCheckOut").Enabled);
+                Assert.False(gui.Tool("tsbHistory").Enabled || gui.Tool("tsbReserve").Enabled || gui.Tool("tsbAddToSC").Enabled);
+
+                gui.Search(disconnected);
+                gui.Select("a.c");
+                Assert.False(gui.Tool("tsbCheckIn").Enabled || gui.Tool("tsbHistory").Enabled);
+                Assert.False(gui.Menu("tsmiCheckIn").Available);
+                Assert.True(gui.Menu("tsmiCopyPN").Available);
+            }
+        }
+
+        [Fact]
+        public void RecentFoldersAndColumnsKeptBetweenSessions()
+        {
+            string settings = Fixture.TempDir();
+            string[] views = Enumerable.Range(0, 5).Select(i => Fixture.SnapshotView()).ToArray();
+            using (Gui gui = new Gui(settings))
+            {
+                foreach (string view in views)
+                {
+                    gui.Search(view);
+                }
+                gui.Search(views[1]);
+                Fixture.Dialogs(() => gui.Click(gui.Tool("tsbColumnSettings")), dialog =>
+                {
+                    ((ListBox)dialog.Controls.Find("lbAvailableColumns1", true)[0]).SelectedItem = "User";
+                    ((Button)dialog.Controls.Find("btnAdd1", true)[0]).PerformClick();
+                    ((Button)dialog.Controls.Find("btnOK1", true)[0]).PerformClick();
+                });
+                gui.List.Columns[1].Width = 77;
+            }
+            using (Gui gui = new Gui(settings))
+            {
+                Assert.Equal(new object[] { views[1], views[4], views[3], views[2], "<Current Project>", "<Current Solution>", "<Current View>", "Browse for folder..." },
+                    gui.Control.getSearchFolderComboBox().Items.Cast<object>());
+                Assert.Equal("User", gui.List.Columns[6].Text);
+                Assert.Equal(77, gui.List.Columns[1].Width);
+            }
+        }
+
+        [Fact]
+        public void CopyPathnameOfOneRowIsBare()
+        {
+            string view = Fixture.SnapshotView();
+            using (Gui gui = new Gui())
+            {
+                gui.Search(view);
+                gui.Select("co.c");
+                gui.Click(gui.Menu("tsmiCopyPN"));
+                Assert.Equal(Path.Combine(view, "src", "co.c"), Clipboard.GetText());
+            }
+        }
+
+        [Fact]
+        public void DropDownInsideAnAutomaticViewGivesTheViewRoot()
+        {
+            string view = Fixture.SnapshotView("automatic");
+            string solution = Path.Combine(view, "src", "App.sln");
+            File.WriteAllText(solution, "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"App\", \"App.csproj\", \"{1}\"\n");
+            using (Gui gui = new Gui())
+            {
+                gui.Control.Site = new VsHost.Program.HostSite(gui.Control, VsHost.Program.CreateDte(solution));
+                ComboBox combo = gui.Control.getSearchFolderComboBox();
+                combo.SelectedItem = "<Current Solution>";
+                Fixture.Raise(combo, "OnSelectionChangeCommitted", EventArgs.Empty);
+                Assert.Equal(view, combo.Text);
+            }
+        }
+    }
+}
