@@ -165,6 +165,41 @@ namespace ClearCaseSearch.Tests
             Fixture.WaitFor(() => Control.Enabled);
         }
 
+        /// <summary>The leaf names of the rows.</summary>
+        public string[] Names()
+        {
+            return Column(0).Select(Path.GetFileName).ToArray();
+        }
+
+        /// <summary>Puts a folder in the combo and ticks Hijacked once the GUI enables it there.</summary>
+        public void TickHijacked(string folder)
+        {
+            Control.getSearchFolderComboBox().Text = folder;
+            Fixture.WaitFor(() => Find<CheckBox>("cbHijackedFiles").Enabled);
+            Find<CheckBox>("cbHijackedFiles").Checked = true;
+        }
+
+        /// <summary>Chooses a special entry of the search-folder drop-down, with the host's automation object of a solution.</summary>
+        public string Choose(string entry, string solution)
+        {
+            Control.Site = new VsHost.Program.HostSite(Control, VsHost.Program.CreateDte(solution));
+            ComboBox combo = Control.getSearchFolderComboBox();
+            combo.SelectedItem = entry;
+            Fixture.Raise(combo, "OnSelectionChangeCommitted", EventArgs.Empty);
+            return combo.Text;
+        }
+
+        /// <summary>Adds a column on the LAN tab of the column settings dialog, then OK.</summary>
+        public void AddColumn(string column)
+        {
+            Fixture.Dialogs(() => Click(Tool("tsbColumnSettings")), dialog =>
+            {
+                ((ListBox)dialog.Controls.Find("lbAvailableColumns1", true)[0]).SelectedItem = column;
+                ((Button)dialog.Controls.Find("btnAdd1", true)[0]).PerformClick();
+                ((Button)dialog.Controls.Find("btnOK1", true)[0]).PerformClick();
+            });
+        }
+
         public string[] Column(int displayed)
         {
             string[] texts = new string[List.Items.Count];

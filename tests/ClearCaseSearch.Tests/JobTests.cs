@@ -11,11 +11,6 @@ namespace ClearCaseSearch.Tests
     /// <summary>One short test for each job of ../shared/JOBS.md, through the program's own classes.</summary>
     public class JobTests
     {
-        private static string[] names(Gui gui)
-        {
-            return gui.Column(0).Select(Path.GetFileName).ToArray();
-        }
-
         [Fact]
         public void Job01_OpenTheToolWindow()
         {
@@ -37,11 +32,9 @@ namespace ClearCaseSearch.Tests
             using (Gui gui = new Gui())
             {
                 gui.Find<CheckBox>("cbViewPrivateFiles").Checked = true;
-                gui.Control.getSearchFolderComboBox().Text = view;
-                Fixture.WaitFor(() => gui.Find<CheckBox>("cbHijackedFiles").Enabled);
-                gui.Find<CheckBox>("cbHijackedFiles").Checked = true;
+                gui.TickHijacked(view);
                 gui.Search(view);
-                Assert.Equal(new[] { "co.c", "hj.c", "vp.txt" }, names(gui));
+                Assert.Equal(new[] { "co.c", "hj.c", "vp.txt" }, gui.Names());
                 Assert.Equal(new[] { "file element", "file element", "view-private file" }, gui.Column(1));
                 Assert.Equal(new[] { "checked out (reserved)", "hijacked", "view-private" }, gui.Column(2));
                 Assert.Equal("t_view", gui.Column(4)[0]);
@@ -73,17 +66,9 @@ namespace ClearCaseSearch.Tests
             File.WriteAllText(solution, "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"App\", \"lib\\App.csproj\", \"{1}\"\n");
             using (Gui gui = new Gui())
             {
-                gui.Control.Site = new VsHost.Program.HostSite(gui.Control, VsHost.Program.CreateDte(solution));
-                ComboBox combo = gui.Control.getSearchFolderComboBox();
-                Func<string, string> choose = entry =>
-                {
-                    combo.SelectedItem = entry;
-                    Fixture.Raise(combo, "OnSelectionChangeCommitted", EventArgs.Empty);
-                    return combo.Text;
-                };
-                Assert.Equal(Path.Combine(view, "src"), choose("<Current Solution>"));
-                Assert.Equal(Path.Combine(view, "src", "lib"), choose("<Current Project>"));
-                Assert.Equal(view, choose("<Current View>"));
+                Assert.Equal(Path.Combine(view, "src"), gui.Choose("<Current Solution>", solution));
+                Assert.Equal(Path.Combine(view, "src", "lib"), gui.Choose("<Current Project>", solution));
+                Assert.Equal(view, gui.Choose("<Current View>", solution));
             }
         }
 
@@ -163,13 +148,7 @@ namespace ClearCaseSearch.Tests
             using (Gui gui = new Gui())
             {
                 gui.Search(view);
-                Fixture.Dialogs(() => gui.Click(gui.Tool("tsbColumnSettings")), dialog =>
-                {
-                    ListBox available = (ListBox)dialog.Controls.Find("lbAvailableColumns1", true)[0];
-                    available.SelectedItem = "User";
-                    ((Button)dialog.Controls.Find("btnAdd1", true)[0]).PerformClick();
-                    ((Button)dialog.Controls.Find("btnOK1", true)[0]).PerformClick();
-                });
+                gui.AddColumn("User");
                 Assert.Equal("User", gui.List.Columns[6].Text);
                 Assert.Equal("alice", gui.List.Items[0].SubItems[6].Text);
             }

@@ -11,11 +11,6 @@ namespace ClearCaseSearch.Tests
     /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
     public class RuleTests
     {
-        private static string[] names(Gui gui)
-        {
-            return gui.Column(0).Select(Path.GetFileName).ToArray();
-        }
-
         [Fact]
         public void ViewKindChecksOfCCSearch()
         {
@@ -47,7 +42,7 @@ namespace ClearCaseSearch.Tests
                 {
                     gui.Find<RadioButton>(option).Checked = true;
                     gui.Search(Path.Combine(view, "v1", "d"));
-                    return names(gui);
+                    return gui.Names();
                 };
                 Assert.Equal(new[] { "x.c" }, search("rbNo"));
                 Assert.Equal(new[] { "y.c", "x.c" }, search("rbSubfolders"));
@@ -66,16 +61,14 @@ namespace ClearCaseSearch.Tests
             {
                 CheckBox hijacked = gui.Find<CheckBox>("cbHijackedFiles");
                 GroupBox folders = gui.Find<GroupBox>("gbAdditionalFolders");
-                gui.Control.getSearchFolderComboBox().Text = snapshot;
-                Fixture.WaitFor(() => hijacked.Enabled);
-                hijacked.Checked = true;
+                gui.TickHijacked(snapshot);
                 gui.Control.getSearchFolderComboBox().Text = automatic;
                 Fixture.WaitFor(() => !folders.Enabled && !hijacked.Enabled);
                 gui.Search(dynamicView);
                 Assert.True(folders.Enabled);
-                Assert.Equal(new[] { "co.c" }, names(gui));
+                Assert.Equal(new[] { "co.c" }, gui.Names());
                 gui.Search(snapshot);
-                Assert.Equal(new[] { "co.c", "hj.c" }, names(gui));
+                Assert.Equal(new[] { "co.c", "hj.c" }, gui.Names());
             }
         }
 
@@ -101,9 +94,7 @@ namespace ClearCaseSearch.Tests
             using (Gui gui = new Gui())
             {
                 gui.Find<CheckBox>("cbViewPrivateFiles").Checked = true;
-                gui.Control.getSearchFolderComboBox().Text = view;
-                Fixture.WaitFor(() => gui.Find<CheckBox>("cbHijackedFiles").Enabled);
-                gui.Find<CheckBox>("cbHijackedFiles").Checked = true;
+                gui.TickHijacked(view);
                 gui.Search(view);
                 gui.Select("a.c");
                 gui.Click(gui.Tool("tsbUndoCO"));
@@ -115,7 +106,7 @@ namespace ClearCaseSearch.Tests
                 gui.Click(gui.Tool("tsbCheckOut"));
                 gui.Select("e.txt");
                 gui.Click(gui.Tool("tsbAddToSC"));
-                Assert.Equal(new[] { "b.c", "d.c", "e.txt" }, names(gui));
+                Assert.Equal(new[] { "b.c", "d.c", "e.txt" }, gui.Names());
                 Assert.Equal(Enumerable.Repeat("checked out (reserved)", 3), gui.Column(2));
                 // The rows dropped are gone from the shared list too: a rewrite of the rows keeps each on its element.
                 gui.Click(gui.Tool("tsbLeafname"));
@@ -164,9 +155,7 @@ namespace ClearCaseSearch.Tests
             string disconnected = Fixture.MakeView("kind = web; disconnected = yes; [a.c]; checkout = reserved", "a.c");
             using (Gui gui = new Gui())
             {
-                gui.Control.getSearchFolderComboBox().Text = web;
-                Fixture.WaitFor(() => gui.Find<CheckBox>("cbHijackedFiles").Enabled);
-                gui.Find<CheckBox>("cbHijackedFiles").Checked = true;
+                gui.TickHijacked(web);
                 gui.Search(web);
                 gui.Select("a.c");
                 Assert.True(gui.Tool("tsbCheckIn").Enabled && gui.Tool("tsbUndoCO").Enabled);
@@ -206,12 +195,7 @@ namespace ClearCaseSearch.Tests
                     gui.Search(view);
                 }
                 gui.Search(views[1]);
-                Fixture.Dialogs(() => gui.Click(gui.Tool("tsbColumnSettings")), dialog =>
-                {
-                    ((ListBox)dialog.Controls.Find("lbAvailableColumns1", true)[0]).SelectedItem = "User";
-                    ((Button)dialog.Controls.Find("btnAdd1", true)[0]).PerformClick();
-                    ((Button)dialog.Controls.Find("btnOK1", true)[0]).PerformClick();
-                });
+                gui.AddColumn("User");
                 gui.List.Columns[1].Width = 77;
             }
             using (Gui gui = new Gui(settings))
@@ -244,11 +228,7 @@ namespace ClearCaseSearch.Tests
             File.WriteAllText(solution, "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"App\", \"App.csproj\", \"{1}\"\n");
             using (Gui gui = new Gui())
             {
-                gui.Control.Site = new VsHost.Program.HostSite(gui.Control, VsHost.Program.CreateDte(solution));
-                ComboBox combo = gui.Control.getSearchFolderComboBox();
-                combo.SelectedItem = "<Current Solution>";
-                Fixture.Raise(combo, "OnSelectionChangeCommitted", EventArgs.Empty);
-                Assert.Equal(view, combo.Text);
+                Assert.Equal(view, gui.Choose("<Current Solution>", solution));
             }
         }
     }
