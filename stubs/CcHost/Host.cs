@@ -338,6 +338,7 @@ namespace CcHost
                 lock (sync)
                 {
                     newPath = createdPath != null && Math.Abs((createdTime - deleted).TotalMilliseconds) < 500 ? createdPath : null;
+                    createdPath = newPath == null ? createdPath : null;
                 }
                 if (newPath != null)
                 {
