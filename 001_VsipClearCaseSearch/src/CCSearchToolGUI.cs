@@ -2060,8 +2060,13 @@ namespace Vsip.ClearCaseSearch
 
         private void backgroundWorker1_DoWork(Object sender, DoWorkEventArgs e)
         {
-            lvResults.updateListViewColumns(this.allColumns, this.displayedIndexes);
-            lvResults.createListViewItems(allColumns, displayedIndexes);
+            // The list is changed on the GUI's thread: Mono's WinForms corrupts its heap when a
+            // control is changed from another thread while the GUI's thread paints.
+            Invoke((MethodInvoker)delegate
+            {
+                lvResults.updateListViewColumns(this.allColumns, this.displayedIndexes);
+                lvResults.createListViewItems(allColumns, displayedIndexes);
+            });
             // the user may have clicked go several times to refresh the search
             if (MRUList.Contains(cmbSearchFolder.Text))
             {
@@ -2083,7 +2088,7 @@ namespace Vsip.ClearCaseSearch
 
         private void backgroundWorker2_DoWork(Object sender, DoWorkEventArgs e)
         {
-            lvResults.updateListViewItems(allColumns, displayedIndexes);
+            Invoke((MethodInvoker)delegate { lvResults.updateListViewItems(allColumns, displayedIndexes); });
         }
 
         private void backgroundWorker2_RunWorkerCompleted(Object sender, RunWorkerCompletedEventArgs e)

@@ -111,23 +111,37 @@ namespace ClearCaseSearch.Tests
         public readonly CCSearchToolWindow Pane;
         public readonly CCSearchToolGUI Control;
         private readonly Form form = new Form();
+        private readonly Dictionary<string, Control> controls = new Dictionary<string, Control>();
 
         public Gui(string settingsHome = null)
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settingsHome ?? Fixture.TempDir());
+            // As on the program's UI thread: work posted back (background workers, host notifications) runs here.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Pane = new CCSearchToolWindow();
             Control = (CCSearchToolGUI)Pane.Window;
             Control.Dock = DockStyle.Fill;
             form.Controls.Add(Control);
+            collect(Control);
             form.Show();
             Application.DoEvents();
         }
 
         public CCListView List { get { return Control.getResultListView(); } }
 
+        /// <summary>A control of the GUI by name, from the tree as it was built (the GUI's threads change it while tests run).</summary>
         public T Find<T>(string name) where T : Control
         {
-            return (T)Control.Controls.Find(name, true)[0];
+            return (T)controls[name];
+        }
+
+        private void collect(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                controls[child.Name] = child;
+                collect(child);
+            }
         }
 
         public ToolStripItem Tool(string name)
