@@ -11,7 +11,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace ClearCaseSearch.Tests
+namespace SearchTool.Tests
 {
     /// <summary>The stand-in host, handed to CCServices as VsPkg.Initialize does, and views made on disk.</summary>
     public static class Fixture

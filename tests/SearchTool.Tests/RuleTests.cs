@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using CCToolWindow;
 using Xunit;
 
-namespace ClearCaseSearch.Tests
+namespace SearchTool.Tests
 {
     /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
     public class RuleTests

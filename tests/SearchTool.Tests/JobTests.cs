@@ -6,7 +6,7 @@ using CCToolWindow;
 using CcVsiInterfaces.Interop;
 using Xunit;
 
-namespace ClearCaseSearch.Tests
+namespace SearchTool.Tests
 {
     /// <summary>One short test for each job of ../shared/JOBS.md, through the program's own classes.</summary>
     public class JobTests
