@@ -19,13 +19,17 @@ namespace CcHost
         {
             this.host = host;
             Path = path;
+            root = ViewRecord.FindRoot(path);
         }
+
+        // The view root, found once: a path keeps its view, renamed or not.
+        private readonly string root;
 
         public string Path { get; internal set; }
 
         internal ViewRecord View
         {
-            get { return host.ViewOf(Path); }
+            get { return host.ViewAt(root); }
         }
 
         /// <summary>The element's section of the record, null for a view-private item.</summary>

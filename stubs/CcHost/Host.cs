@@ -48,10 +48,15 @@ namespace CcHost
         /// <summary>The host's "use CTE" preference; false unless set.</summary>
         public bool UseCTEPreference { get; set; }
 
-        /// <summary>The record of the view holding path, read again when its file has changed; null outside any view.</summary>
+        /// <summary>The record of the view holding path; null outside any view.</summary>
         internal ViewRecord ViewOf(string path)
         {
-            string root = ViewRecord.FindRoot(path);
+            return ViewAt(ViewRecord.FindRoot(path));
+        }
+
+        /// <summary>The record of the view at root, read again when its file has changed; null for no root.</summary>
+        internal ViewRecord ViewAt(string root)
+        {
             if (root == null)
             {
                 return null;
