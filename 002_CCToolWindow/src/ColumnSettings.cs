@@ -30,7 +30,11 @@ namespace CCToolWindow
             set 
             {
                 if (value == 0 || value == 1)
+                {
                     tcColumnSettings.SelectedIndex = value;
+                    //Mono leaves the other page shown on top when the index is set while the dialog is closed
+                    tcColumnSettings.TabPages[1 - value].Hide();
+                }
             }
         }
 
@@ -279,6 +283,9 @@ namespace CCToolWindow
 
             try
             {   
+                updateAvailableColumnsListBox();
+                updateDisplayedColumnsListBox();
+
                     //Reset the ListBoxes
                if (lbAvailableColumns1.Items.Count > 0)
                {
@@ -330,9 +337,6 @@ namespace CCToolWindow
                     tempDisplayedColumnIndexesWAN.Add(i);
                 }
 
-
-                updateAvailableColumnsListBox();
-                updateDisplayedColumnsListBox();
             }
             catch (Exception xe)
             {
@@ -448,6 +452,8 @@ namespace CCToolWindow
             }
 
             btnRemove1.Enabled = false;
+            btnMoveUp1.Enabled = false;
+            btnMoveDown1.Enabled = false;
             if (lbDisplayedColumns1.Items.Count == 1)
             {
                 btnRemoveAll1.Enabled = false;
@@ -504,6 +510,8 @@ namespace CCToolWindow
 
             btnRemove1.Enabled = false;
             btnRemoveAll1.Enabled = false;
+            btnMoveUp1.Enabled = false;
+            btnMoveDown1.Enabled = false;
             btnAdd1.Enabled = true;
             btnAddAll1.Enabled = true;
         }
@@ -667,6 +675,8 @@ namespace CCToolWindow
             }
 
             btnRemove2.Enabled = false;
+            btnMoveUp2.Enabled = false;
+            btnMoveDown2.Enabled = false;
             if (lbDisplayedColumns2.Items.Count == 1)
             {
                 btnRemoveAll2.Enabled = false;
@@ -723,6 +733,8 @@ namespace CCToolWindow
 
             btnRemove2.Enabled = false;
             btnRemoveAll2.Enabled = false;
+            btnMoveUp2.Enabled = false;
+            btnMoveDown2.Enabled = false;
             btnAdd2.Enabled = true;
             btnAddAll2.Enabled = true;
         }

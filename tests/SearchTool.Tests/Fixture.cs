@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -58,6 +59,19 @@ namespace SearchTool.Tests
                 "[src/co.c]; version = /main/3; predecessor = /main/3; checkout = reserved; user = alice; time = 2026-12-01 10:00; comment = fix; replica = site1; " +
                 "[src/hj.c]; version = /main/2; hijacked = yes; [src/plain.c]; version = /main/5",
                 "src/co.c", "src/hj.c", "src/plain.c", "src/vp.txt");
+        }
+
+        /// <summary>The column settings dialog over six columns, filled as the GUI fills it and shown (the host's services handed in first).</summary>
+        public static ColumnSettings ShowColumnSettings(ArrayList lan, ArrayList wan)
+        {
+            ColumnSettings settings = new ColumnSettings(new[] { "Name", "Kind", "State", "Activity", "View", "When" });
+            settings.DisplayedColumnIndexesLAN = lan;
+            settings.DisplayedColumnIndexesWAN = wan;
+            settings.updateAvailableColumnsListBox();
+            settings.updateDisplayedColumnsListBox();
+            settings.Show();
+            Application.DoEvents();
+            return settings;
         }
 
         /// <summary>Runs action, closing each message box or dialog it opens; gives their title and texts.</summary>

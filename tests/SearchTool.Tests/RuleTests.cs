@@ -117,13 +117,7 @@ namespace SearchTool.Tests
         [Fact]
         public void ColumnSettingsKeepNameFirstAndCancelRestores()
         {
-            ColumnSettings settings = new ColumnSettings(new[] { "Name", "Kind", "State", "Activity", "View", "When" });
-            settings.DisplayedColumnIndexesLAN = new ArrayList { 0, 1, 2 };
-            settings.DisplayedColumnIndexesWAN = new ArrayList { 0, 1 };
-            settings.updateAvailableColumnsListBox();
-            settings.updateDisplayedColumnsListBox();
-            settings.Show();
-            Application.DoEvents();
+            ColumnSettings settings = Fixture.ShowColumnSettings(new ArrayList { 0, 1, 2 }, new ArrayList { 0, 1 });
             Func<string, Button> button = name => (Button)settings.Controls.Find(name, true)[0];
             ListBox displayed = (ListBox)settings.Controls.Find("lbDisplayedColumns1", true)[0];
             displayed.SelectedIndex = 0;
@@ -145,6 +139,56 @@ namespace SearchTool.Tests
             Assert.Equal(new ArrayList { 0, 1, 2 }, settings.DisplayedColumnIndexesLAN);
             Assert.Equal(new ArrayList { 0, 1 }, settings.DisplayedColumnIndexesWAN);
             settings.Dispose();
+        }
+
+        [Fact]
+        public void ColumnSettingsMoveNothingAfterRemove()
+        {
+            ColumnSettings settings = Fixture.ShowColumnSettings(new ArrayList { 0, 1, 2 }, new ArrayList { 0, 1, 2 });
+            Func<string, Control> control = name => settings.Controls.Find(name, true)[0];
+            ((ListBox)control("lbDisplayedColumns1")).SelectedIndex = 1;
+            ((Button)control("btnRemove1")).PerformClick();
+            ((Button)control("btnMoveDown1")).PerformClick();
+            ((Button)control("btnMoveUp1")).PerformClick();
+            Assert.Equal(new ArrayList { 0, 2 }, settings.DisplayedColumnIndexesLAN);
+            settings.SelectedTab = 1;
+            ((ListBox)control("lbDisplayedColumns2")).SelectedIndex = 1;
+            ((Button)control("btnRemoveAll2")).PerformClick();
+            ((Button)control("btnMoveDown2")).PerformClick();
+            Assert.Equal(new ArrayList { 0 }, settings.DisplayedColumnIndexesWAN);
+            settings.Dispose();
+        }
+
+        [Fact]
+        public void ColumnSettingsOpenedAgainShowTheListsAndTabOfNow()
+        {
+            string snapshot = Fixture.SnapshotView();
+            string web = Fixture.MakeView("kind = web; [a.c]; checkout = reserved", "a.c");
+            using (Gui gui = new Gui())
+            {
+                Func<Form, string, Control> control = (dialog, name) => dialog.Controls.Find(name, true)[0];
+                gui.Search(snapshot);
+                Fixture.Dialogs(() => gui.Click(gui.Tool("tsbColumnSettings")), dialog =>
+                {
+                    ((Button)control(dialog, "btnRemoveAll1")).PerformClick();
+                    ((Button)control(dialog, "btnCancel1")).PerformClick();
+                });
+                bool removeAll = false;
+                Fixture.Dialogs(() => gui.Click(gui.Tool("tsbColumnSettings")), dialog =>
+                {
+                    removeAll = control(dialog, "btnRemoveAll1").Enabled;
+                    ((Button)control(dialog, "btnCancel1")).PerformClick();
+                });
+                Assert.True(removeAll);
+                gui.Search(web);
+                bool[] shown = null;
+                Fixture.Dialogs(() => gui.Click(gui.Tool("tsbColumnSettings")), dialog =>
+                {
+                    shown = new[] { control(dialog, "lbDisplayedColumns1").Visible, control(dialog, "lbDisplayedColumns2").Visible };
+                    ((Button)control(dialog, "btnCancel1")).PerformClick();
+                });
+                Assert.Equal(new[] { false, true }, shown);
+            }
         }
 
         [Fact]
