@@ -57,7 +57,8 @@ namespace CCToolWindow
                 
                 IClearCase clearcaseService = ccServices.GetClearCaseSvc;
                 clearcaseService.GetUseCTEPreference(out useCt);
-                if (viewType.Equals(VSI_VIEW_TYPE.VIEW_TYPE_BASIC) || viewType.Equals(VSI_VIEW_TYPE.VIEW_TYPE_SNAPSHOT))
+                if (viewType.Equals(VSI_VIEW_TYPE.VIEW_TYPE_BASIC) || viewType.Equals(VSI_VIEW_TYPE.VIEW_TYPE_SNAPSHOT)
+                    || viewType.Equals(VSI_VIEW_TYPE.VSI_VIEW_TYPE_AUTOMATIC))
                 {
                     ccBaseOps = ccServices.GetCTLANBaseOps;
                 }

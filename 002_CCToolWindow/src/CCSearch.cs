@@ -2,10 +2,11 @@
  * Wraps the shared ClearCase COM services to classify the view that holds a path, run a search for
  * checked-out, hijacked or view-private items, and turn the cached results into list rows. Each
  * view check asks GetViewInfo about the path and compares the returned view type; web and dynamic
- * web types count as WAN. executeSearch clears the shared cache list, runs the WAN or LAN search
- * service, and stores the new list and view type back on CCServices. importToIList and
- * isWorkingDisconnected then read that stored list, so a search has to run before them. Most
- * methods swallow exceptions and answer false or an empty string.
+ * web types count as WAN. executeSearch clears the shared cache list, runs the WAN search service
+ * for web views or the LAN one for dynamic, snapshot and automatic views, and stores the new list
+ * and view type back on CCServices. importToIList and isWorkingDisconnected then read that stored
+ * list, so a search has to run before them. Most methods swallow exceptions and answer false or an
+ * empty string.
  */
 using System;
 using System.IO;
@@ -297,8 +298,8 @@ namespace CCToolWindow
 				//Check if search on WAN or LAN
 				clearCaseSvc.GetViewInfo(searchPath, ref viewInfo, out hr);
 				// The view type of the search path chooses the service: web types use the WAN
-				// search, dynamic and snapshot use the LAN search, and any other type returns
-				// false.
+				// search, dynamic, snapshot and automatic use the LAN search, and any other type
+				// returns false.
 				if(isWanView(viewInfo.eViewType))
 				{					
 					ICcSearch ccSearch = ccServices.GetWANSearchService;
@@ -317,7 +318,8 @@ namespace CCToolWindow
 					return true;
 				}//WAN ends
 				else if (viewInfo.eViewType == VSI_VIEW_TYPE.VSI_VIEW_TYPE_DYNAMIC ||
-					viewInfo.eViewType == VSI_VIEW_TYPE.VSI_VIEW_TYPE_SNAPSHOT)
+					viewInfo.eViewType == VSI_VIEW_TYPE.VSI_VIEW_TYPE_SNAPSHOT ||
+					viewInfo.eViewType == VSI_VIEW_TYPE.VSI_VIEW_TYPE_AUTOMATIC)
 				{					
 					ICcSearch ccSearch = ccServices.GetLANSearchService;
 					if(null!=ccServices.GetLANSearchService)

@@ -87,6 +87,27 @@ namespace SearchTool.Tests
         }
 
         [Fact]
+        public void AutomaticViewsUseTheLanSearchAndTools()
+        {
+            string view = Fixture.MakeView("kind = automatic; [a.c]; checkout = reserved; [b.c]; checkout = unreserved", "a.c", "b.c");
+            using (Gui gui = new Gui())
+            {
+                gui.Search(view);
+                Assert.Equal(new[] { "checked out (reserved)", "checked out (unreserved)" }, gui.Column(2));
+                gui.Select("b.c");
+                StringWriter output = new StringWriter();
+                TextWriter standard = Console.Out;
+                Console.SetOut(output);
+                gui.Click(gui.Tool("tsbHistory"));
+                Console.SetOut(standard);
+                Assert.StartsWith("[host LAN] History: " + Path.Combine(view, "b.c"), output.ToString());
+                gui.Select("a.c");
+                gui.Click(gui.Tool("tsbCheckIn"));
+                Assert.Equal(new[] { "b.c" }, gui.Names());
+            }
+        }
+
+        [Fact]
         public void StateChangesUpdateOrDropTheRows()
         {
             string view = Fixture.MakeView("kind = snapshot; [a.c]; checkout = reserved; [b.c]; checkout = unreserved; " +
