@@ -1226,6 +1226,10 @@ namespace Vsip.ClearCaseSearch
                     cmbSearchFolder.Items.Insert(0, folderSelected);
                     cmbSearchFolder.SelectedIndex = 0;
                 }
+                else
+                {
+                    cmbSearchFolder.Text = prevDisplayedText;
+                }
             }
             else if (selected.Equals(strCurrentProject))
             {
@@ -1317,6 +1321,7 @@ namespace Vsip.ClearCaseSearch
         // this method ensures the dropdown list is refreshed and dynamically updated
         private void cmbSearchFolder_DropDown(object sender, EventArgs e)
         {
+            prevDisplayedText = cmbSearchFolder.Text;
             String selected = (String)cmbSearchFolder.SelectedItem;
             cmbSearchFolder.Items.Clear();
             cmbSearchFolder.Items.AddRange(MRUList.ToArray());

@@ -286,6 +286,21 @@ namespace SearchTool.Tests
         }
 
         [Fact]
+        public void BrowseCancelledKeepsTheFolderShown()
+        {
+            string view = Fixture.SnapshotView();
+            using (Gui gui = new Gui())
+            {
+                gui.Search(view);
+                ComboBox combo = gui.Control.getSearchFolderComboBox();
+                // As under Mono, the entry is chosen while the list is still dropped down.
+                combo.DroppedDown = true;
+                Fixture.Dialogs(() => gui.Choose("Browse for folder...", null));
+                Assert.Equal(view, combo.Text);
+            }
+        }
+
+        [Fact]
         public void DropDownInsideAnAutomaticViewGivesTheViewRoot()
         {
             string view = Fixture.SnapshotView("automatic");
