@@ -200,6 +200,8 @@ namespace Vsip.ClearCaseSearch
             // EventHandler for the Mouse up ( Right mouse Click) event, the
             // EventHandler for the item selection , etc
             this.lvResults.MouseUp += new System.Windows.Forms.MouseEventHandler(this.lvResults_MouseUp);
+            // Mono opens the context menu before MouseUp: the press chooses the menu too
+            this.lvResults.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lvResults_MouseUp);
             this.lvResults.ItemSelectionChanged += new System.Windows.Forms.ListViewItemSelectionChangedEventHandler(this.lvResults_ItemSelectionChanged);
             this.lvResults.ColumnReordered +=new System.Windows.Forms.ColumnReorderedEventHandler(this.lvResults_ColumnReordered);
             this.lvResults.MouseLeave += new System.EventHandler(this.lvResults_MouseLeave);

@@ -301,6 +301,20 @@ namespace SearchTool.Tests
         }
 
         [Fact]
+        public void TheRowMenuIsChosenWhenTheButtonGoesDown()
+        {
+            string view = Fixture.SnapshotView();
+            using (Gui gui = new Gui())
+            {
+                gui.Search(view);
+                gui.Select("co.c");
+                Fixture.Raise(gui.List, "OnMouseLeave", EventArgs.Empty);
+                Fixture.Raise(gui.List, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                Assert.NotNull(gui.Menu("tsmiCheckIn"));
+            }
+        }
+
+        [Fact]
         public void DropDownInsideAnAutomaticViewGivesTheViewRoot()
         {
             string view = Fixture.SnapshotView("automatic");
