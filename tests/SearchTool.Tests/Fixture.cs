@@ -101,6 +101,17 @@ namespace SearchTool.Tests
             return seen;
         }
 
+        /// <summary>What the stand-in host prints while action runs.</summary>
+        public static string HostOutput(Action action)
+        {
+            StringWriter output = new StringWriter();
+            TextWriter standard = Console.Out;
+            Console.SetOut(output);
+            action();
+            Console.SetOut(standard);
+            return output.ToString();
+        }
+
         /// <summary>Raises a control's event as the control itself does, through its protected On... method.</summary>
         public static void Raise(Control control, string onEvent, EventArgs e)
         {

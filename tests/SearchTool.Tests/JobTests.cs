@@ -95,18 +95,17 @@ namespace SearchTool.Tests
             {
                 gui.Search(view);
                 gui.Select("co.c");
-                StringWriter output = new StringWriter();
-                TextWriter standard = Console.Out;
-                Console.SetOut(output);
-                foreach (string tool in new[] { "tsbHistory", "tsbCompare", "tsbVTree", "tsbProperties" })
+                string output = Fixture.HostOutput(() =>
                 {
-                    gui.Click(gui.Tool(tool));
-                }
-                Console.SetOut(standard);
+                    foreach (string tool in new[] { "tsbHistory", "tsbCompare", "tsbVTree", "tsbProperties" })
+                    {
+                        gui.Click(gui.Tool(tool));
+                    }
+                });
                 string co = Path.Combine(view, "src", "co.c");
                 Assert.Equal(new[] { "History", "Compare with previous", "Version tree", "Properties" }.Select(
                     op => "[host LAN] " + op + ": " + co + " version /main/3, predecessor /main/3, view t_view at " + view),
-                    output.ToString().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+                    output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
             }
         }
 

@@ -95,12 +95,7 @@ namespace SearchTool.Tests
                 gui.Search(view);
                 Assert.Equal(new[] { "checked out (reserved)", "checked out (unreserved)" }, gui.Column(2));
                 gui.Select("b.c");
-                StringWriter output = new StringWriter();
-                TextWriter standard = Console.Out;
-                Console.SetOut(output);
-                gui.Click(gui.Tool("tsbHistory"));
-                Console.SetOut(standard);
-                Assert.StartsWith("[host LAN] History: " + Path.Combine(view, "b.c"), output.ToString());
+                Assert.StartsWith("[host LAN] History: " + Path.Combine(view, "b.c"), Fixture.HostOutput(() => gui.Click(gui.Tool("tsbHistory"))));
                 gui.Select("a.c");
                 gui.Click(gui.Tool("tsbCheckIn"));
                 Assert.Equal(new[] { "b.c" }, gui.Names());
