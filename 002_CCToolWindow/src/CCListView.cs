@@ -374,7 +374,7 @@ namespace CCToolWindow
                     {
                         try
                         {
-                            if (File.GetAttributes(pathName) == System.IO.FileAttributes.Directory)
+                            if (Directory.Exists(pathName))
                             {
                                 iconImageList.Images.Add(FileIconReader.GetFolderIcon(pathName,
                                 FileIconReader.EnumIconSize.Small, FileIconReader.EnumFolderType.Closed));
@@ -470,7 +470,7 @@ namespace CCToolWindow
                     else
                     {
                         // Not yet an element
-                        if (File.GetAttributes(pathName) == System.IO.FileAttributes.Directory)
+                        if (Directory.Exists(pathName))
                         {
                             iconImageList.Images.Add(FileIconReader.GetFolderIcon(pathName,
                                 FileIconReader.EnumIconSize.Small, FileIconReader.EnumFolderType.Closed));
@@ -637,7 +637,7 @@ namespace CCToolWindow
                 int lvitemCount = listViewItems.Count;
                 
                 // Iterate over the Cache Element List and update the data
-                for (int index = 0; index < count; index++)
+                for (int index = 0; index < count && index < lvitemCount; index++)
                 {
                     // Create new strings of zero length for each column that is to be displayed.
                     ArrayList columns = new ArrayList();
@@ -670,7 +670,7 @@ namespace CCToolWindow
                     {
                         try
                         {
-                            if (File.GetAttributes(pathName) == System.IO.FileAttributes.Directory)
+                            if (Directory.Exists(pathName))
                             {
                                 iconImageList.Images.Add(FileIconReader.GetFolderIcon(pathName,
                                 FileIconReader.EnumIconSize.Small, FileIconReader.EnumFolderType.Closed));
@@ -766,7 +766,7 @@ namespace CCToolWindow
                     else
                     {
                         // Not yet an element
-                        if (File.GetAttributes(pathName) == System.IO.FileAttributes.Directory)
+                        if (Directory.Exists(pathName))
                         {
                             iconImageList.Images.Add(FileIconReader.GetFolderIcon(pathName,
                                 FileIconReader.EnumIconSize.Small, FileIconReader.EnumFolderType.Closed));

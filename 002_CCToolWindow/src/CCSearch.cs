@@ -407,7 +407,7 @@ namespace CCToolWindow
 				((ICcCacheElem)pEl).IsElement(out isElement, out hr);
 				if (isElement)
 				{
-					if (File.GetAttributes(nodePath) == FileAttributes.Directory)					
+					if (Directory.Exists(nodePath))					
 						nodeType = directoryElementKind;
 					else
 						nodeType = fileElementKind;
@@ -450,7 +450,7 @@ namespace CCToolWindow
 				}
 				else
 				{
-					if (File.GetAttributes(nodePath) == FileAttributes.Directory)					
+					if (Directory.Exists(nodePath))					
 						nodeType = viewPrivateDir;
 					else
 						nodeType = viewPrivateFile;

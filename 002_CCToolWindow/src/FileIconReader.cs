@@ -35,13 +35,15 @@ namespace CCToolWindow
 
         public static Icon GetFileIcon(string path, EnumIconSize size, bool linkOverlay)
         {
-            // The associated icon comes in one size; it is drawn again at the size asked.
+            // The associated icon comes in one size; it is drawn again at the size asked. A file
+            // that is no longer there has none: it gets the plain application icon.
             int side = getSide(size);
             using (Bitmap bitmap = new Bitmap(side, side))
             {
                 using (Graphics g = Graphics.FromImage(bitmap))
                 {
-                    g.DrawIcon(Icon.ExtractAssociatedIcon(path), new Rectangle(0, 0, side, side));
+                    g.DrawIcon(System.IO.File.Exists(path) ? Icon.ExtractAssociatedIcon(path) : SystemIcons.Application,
+                        new Rectangle(0, 0, side, side));
                 }
                 return toIcon(bitmap);
             }

@@ -39,6 +39,18 @@ namespace SearchTool.Tests
                 Assert.Equal(new[] { "checked out (reserved)", "hijacked", "view-private" }, gui.Column(2));
                 Assert.Equal("t_view", gui.Column(4)[0]);
                 Assert.Equal("2026-12-01 10:00", gui.Column(5)[0]);
+
+                // Folders that carry other attributes too (a leading dot makes them hidden) are folders
+                string dirs = Fixture.MakeView("kind = snapshot; [.cfg]; checkout = reserved", ".cfg/", ".vs/");
+                gui.Search(dirs);
+                Assert.Equal(new[] { "directory element", "view-private directory" }, gui.Column(1));
+
+                // A view-private file gone before the rows are made still leaves a row for each result
+                gui.Search(view);
+                File.Delete(Path.Combine(view, "src", "hj.c"));
+                File.Delete(Path.Combine(view, "src", "vp.txt"));
+                gui.List.createListViewItems(new[] { "Name", "Kind" }, new System.Collections.ArrayList { 0, 1 });
+                Assert.Equal(new[] { "co.c", "hj.c", "vp.txt" }, gui.Names());
             }
         }
 
@@ -137,6 +149,16 @@ namespace SearchTool.Tests
                 Assert.Equal("co.c", gui.List.Items[0].Text);
                 gui.Click(gui.Tool("tsbLeafname"));
                 Assert.Equal(Path.Combine(view, "src", "co.c"), gui.List.Items[0].Text);
+            }
+            // A view-private file gone before the toggle leaves the rows after it toggled too
+            view = Fixture.MakeView("kind = snapshot; [b.c]; checkout = reserved", "a.txt", "b.c");
+            using (Gui gui = new Gui())
+            {
+                gui.Find<CheckBox>("cbViewPrivateFiles").Checked = true;
+                gui.Search(view);
+                File.Delete(Path.Combine(view, "a.txt"));
+                gui.Click(gui.Tool("tsbLeafname"));
+                Assert.Equal(new[] { "a.txt", "b.c" }, gui.Column(0));
             }
         }
 
