@@ -163,7 +163,8 @@ namespace CCToolWindow
         /// <summary>
         /// Queries the service provider for each interface in turn, always in the same way.
         /// QueryService fills an unmanaged interface pointer, and Marshal.GetObjectForIUnknown
-        /// wraps it in a runtime callable wrapper that is cast to the expected interface. A second
+        /// wraps it in a runtime callable wrapper that is cast to the expected interface; the
+        /// wrapper holds its own reference, so the pointer's is released. A second
         /// call replaces every field whose lookup succeeds and keeps the old value wherever a
         /// lookup throws.
         /// </summary>
@@ -182,6 +183,7 @@ namespace CCToolWindow
 
                 lanSearchService = (CcVsiSearchDefs.Interop.ICcSearch)
                     Marshal.GetObjectForIUnknown(tmp);
+                Marshal.Release(tmp);
             }
             catch (Exception e)
             {
@@ -199,6 +201,7 @@ namespace CCToolWindow
 
                 wanSearchService = (CcVsiSearchDefs.Interop.ICcSearch)
                     Marshal.GetObjectForIUnknown(tmp);
+                Marshal.Release(tmp);
             }
             catch (Exception e)
             {
@@ -218,6 +221,7 @@ namespace CCToolWindow
 
                 clearCaseSvc =
                     (CcVsiInterfaces.Interop.IClearCase)Marshal.GetObjectForIUnknown(tmp);
+                Marshal.Release(tmp);
             }
             catch (Exception e)
             {
@@ -235,6 +239,7 @@ namespace CCToolWindow
 
                 ctCache =
                     (CcVsiInterfaces.Interop.ICcCache)Marshal.GetObjectForIUnknown(tmpPtrForCache);
+                Marshal.Release(tmpPtrForCache);
             }
             catch (Exception e)
             {
@@ -252,6 +257,7 @@ namespace CCToolWindow
 
                 ctElementOps =
                     (CcVsiInterfaces.Interop.ICcElementOps)Marshal.GetObjectForIUnknown(tmpPtr);
+                Marshal.Release(tmpPtr);
 
             }
             catch (Exception e)
@@ -271,6 +277,7 @@ namespace CCToolWindow
 
                 ctLANBaseOps =
                     (CcVsiInterfaces.Interop.ICcBaseOps)Marshal.GetObjectForIUnknown(tmpPtr);
+                Marshal.Release(tmpPtr);
 
             }
             catch (Exception e)
@@ -288,6 +295,7 @@ namespace CCToolWindow
 
                 ctWANBaseOps =
                     (CcVsiInterfaces.Interop.ICcBaseOps)Marshal.GetObjectForIUnknown(tmpPtr);
+                Marshal.Release(tmpPtr);
 
             }
             catch (Exception e)
@@ -308,6 +316,7 @@ namespace CCToolWindow
 
                 ctWANUtilsOps =
                     (CcVsiInterfaces.Interop.ICcWanUtilsOps)Marshal.GetObjectForIUnknown(tmpPtr);
+                Marshal.Release(tmpPtr);
             }
             catch (Exception e)
             {
