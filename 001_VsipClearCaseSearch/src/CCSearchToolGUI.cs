@@ -2052,8 +2052,9 @@ namespace Vsip.ClearCaseSearch
                 // Clearing the list is NOT done here. It is done in the ccSearch just before the
                 //results are returned, to avoid flickering of the ListView.
 
-                //Execute search on the selected folder. The default drive number is 0
-                ccSearch.executeSearch(cmbSearchFolder.Text, getSearchType(), getFolderOptions(), 0);
+                //Execute search on the selected folder, with other users' items as always
+                ccSearch.executeSearch(cmbSearchFolder.Text, getSearchType(), getFolderOptions(),
+                    (int)CCSearch.VSI_SEARCH_ADVANCED.SEARCH_OTHER_USERS);
 
                 //reset MRU list
                 backgroundWorker1.RunWorkerAsync();

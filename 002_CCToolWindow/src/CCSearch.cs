@@ -279,7 +279,7 @@ namespace CCToolWindow
 			CcSearchCriteria searchCriteria=new CcSearchCriteriaClass();
 			int hr;
 			VSI_VIEW_INFO viewInfo = new VSI_VIEW_INFO();
-			int searchAdvancedOptions=1;
+			int searchAdvancedOptions=advancedOptions;
 			try
 			{
 				// The shared list is emptied first, so an unsupported view type or a failure
@@ -298,8 +298,8 @@ namespace CCToolWindow
 				//Check if search on WAN or LAN
 				clearCaseSvc.GetViewInfo(searchPath, ref viewInfo, out hr);
 				// The view type of the search path chooses the service: web types use the WAN
-				// search, dynamic, snapshot and automatic use the LAN search, and any other type
-				// returns false.
+				// search, dynamic, snapshot and automatic use the LAN search, and any other type,
+				// or a view whose search service is missing, returns false.
 				if(isWanView(viewInfo.eViewType))
 				{					
 					ICcSearch ccSearch = ccServices.GetWANSearchService;
@@ -314,8 +314,8 @@ namespace CCToolWindow
 						// The view type is stored next to the list because importToIList reads it
 						// later to decide whether to show a reserved or unreserved suffix.
 						ccServices.ViewType = viewInfo.eViewType;
+						return true;
 					}
-					return true;
 				}//WAN ends
 				else if (viewInfo.eViewType == VSI_VIEW_TYPE.VSI_VIEW_TYPE_DYNAMIC ||
 					viewInfo.eViewType == VSI_VIEW_TYPE.VSI_VIEW_TYPE_SNAPSHOT ||
@@ -329,15 +329,15 @@ namespace CCToolWindow
 						ccCacheElemList = (CcCacheElemList)oldCacheElemList;
 						ccServices.CacheElemList = ccCacheElemList;
 						ccServices.ViewType = viewInfo.eViewType;
+						return true;
 					}
-					return true;
 				}//LAN part ends
 				else
 					return false;
 			}
 			catch(Exception ex) {}
-			// Reached only when an exception was caught; whatever was cleared or stored before the
-			// failure stays as it is.
+			// Reached when the view's search service is missing or an exception was caught; whatever
+			// was cleared or stored before stays as it is.
 			return false;
 		}
 
