@@ -262,13 +262,15 @@ namespace Vsip.ClearCaseSearch
             // get the MRU list from Isolated storage
             // The last 4 items are reserved for the special entries (current project, current solution,
             // current view, browse for folder), which are added after the persisted items
+            // Each file is read on its own: one that is missing, or that can't be read, gives its
+            // defaults and leaves the others to be read
             try
             {
-                IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForAssembly();
-                String[] fileNames = isoFile.GetFileNames("CCSearchMRU.dat");
+                IsolatedStorageFile isoFile = null;
                 MRUList = new ArrayList();
-                if (fileNames.Length > 0 && fileNames[0] == "CCSearchMRU.dat")
+                try
                 {
+                    isoFile = IsolatedStorageFile.GetUserStoreForAssembly();
                     StreamReader sr = new StreamReader(new IsolatedStorageFileStream("CCSearchMRU.dat", FileMode.Open, isoFile));
                     while (sr.Peek() > -1)
                     {
@@ -276,6 +278,10 @@ namespace Vsip.ClearCaseSearch
                         MRUList.Add(line);
                     }
                     sr.Close();
+                }
+                catch (Exception)
+                {
+                    MRUList.Clear();
                 }
                 MRUList.Add(strCurrentProject);
                 MRUList.Add(strCurrentSolution);
@@ -287,8 +293,7 @@ namespace Vsip.ClearCaseSearch
                 // and create the two lists - one for LAN and the other for WAN
                 // when we are running for the first time ever, we have no columns selcted,
                 // so we create a default set
-                fileNames = isoFile.GetFileNames("DisplayedIndexesLAN.dat");
-                if (fileNames.Length > 0 && fileNames[0] == "DisplayedIndexesLAN.dat")
+                try
                 {
                     StreamReader sr = new StreamReader(new IsolatedStorageFileStream("DisplayedIndexesLAN.dat", FileMode.Open, isoFile));
                     columnSettings.DisplayedColumnIndexesLAN = new ArrayList();
@@ -299,13 +304,12 @@ namespace Vsip.ClearCaseSearch
                     }
                     sr.Close();
                 }
-                else
+                catch (Exception)
                 {
                     columnSettings.DisplayedColumnIndexesLAN = new ArrayList(new int[] { 0, 1, 2, 3, 4, 5 });
                 }
 
-                fileNames = isoFile.GetFileNames("DisplayedIndexesWAN.dat");
-                if (fileNames.Length > 0 && fileNames[0] == "DisplayedIndexesWAN.dat")
+                try
                 {
                     StreamReader sr = new StreamReader(new IsolatedStorageFileStream("DisplayedIndexesWAN.dat", FileMode.Open, isoFile));
                     columnSettings.DisplayedColumnIndexesWAN = new ArrayList();
@@ -316,7 +320,7 @@ namespace Vsip.ClearCaseSearch
                     }
                     sr.Close();
                 }
-                else
+                catch (Exception)
                 {
                     columnSettings.DisplayedColumnIndexesWAN = new ArrayList(new int[] { 0, 1, 2, 4});
                 }
@@ -330,8 +334,7 @@ namespace Vsip.ClearCaseSearch
                 //check if a isolated storage with search options already exists.
                 //If false, load default. Since this is a check box, no need to read checked state from
                 //isolated storage again, else, read from isolated storage and perform single clcik tasks
-                fileNames = isoFile.GetFileNames("SearchOptions.dat");
-                if (fileNames.Length > 0 && fileNames[0] == "SearchOptions.dat")
+                try
                 {
                     StreamReader sr = new StreamReader(new IsolatedStorageFileStream("SearchOptions.dat", FileMode.Open, isoFile));
 
@@ -344,7 +347,7 @@ namespace Vsip.ClearCaseSearch
                     rbAllVOBs.Checked = Boolean.Parse(sr.ReadLine());
                     sr.Close();
                 }
-                else
+                catch (Exception)
                 {
                     cbCheckedOutFiles.Checked = true;
                     cbHijackedFiles.Checked = false;
@@ -355,8 +358,7 @@ namespace Vsip.ClearCaseSearch
                     rbAllVOBs.Checked = false;
                 }
 
-                fileNames = isoFile.GetFileNames("ColumnWidths.dat");
-                if (fileNames.Length > 0 && fileNames[0] == "ColumnWidths.dat")
+                try
                 {
                     StreamReader sr = new StreamReader(new IsolatedStorageFileStream("ColumnWidths.dat", FileMode.Open, isoFile));
 
@@ -372,7 +374,7 @@ namespace Vsip.ClearCaseSearch
                     }
                     sr.Close();
                 }
-                else
+                catch (Exception)
                 {
                     for (int i = 0; i < allColumns.Length; i++)
                     {
@@ -380,14 +382,13 @@ namespace Vsip.ClearCaseSearch
                     }
                 }
 
-                fileNames = isoFile.GetFileNames("LeafMode.dat");
-                if (fileNames.Length > 0 && fileNames[0] == "LeafMode.dat")
+                try
                 {
                     StreamReader sr = new StreamReader(new IsolatedStorageFileStream("LeafMode.dat", FileMode.Open, isoFile));
                     isLeafName = Boolean.Parse(sr.ReadLine());
                     sr.Close();
                 }
-                else
+                catch (Exception)
                 {
                     isLeafName = false;
                 }
@@ -2062,6 +2063,10 @@ namespace Vsip.ClearCaseSearch
             catch (Exception)
             {
                 //ignore exceptions - so that we won't crash in the middle of a perfectly normal search!
+                //The GUI is given back here, since the worker that would do it does not run
+                toolStripProgressBar1.Visible = false;
+                this.Cursor = Cursors.Default;
+                this.Enabled = true;
             }
                 
         }

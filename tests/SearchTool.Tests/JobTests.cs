@@ -242,12 +242,21 @@ namespace SearchTool.Tests
                 gui.Search(view);
                 gui.Click(gui.Tool("tsbLeafname"));
             }
+            // A line that can't be read gives that file's defaults and leaves the other files read
+            File.AppendAllText(Directory.GetFiles(settings, "DisplayedIndexesLAN.dat", SearchOption.AllDirectories)[0], "x\n");
             using (Gui gui = new Gui(settings))
             {
+                Assert.Equal(6, gui.List.Columns.Count);
                 Assert.True(gui.Find<CheckBox>("cbViewPrivateFiles").Checked);
                 Assert.True(gui.Find<RadioButton>("rbNo").Checked);
                 Assert.True(gui.List.Leafname);
                 Assert.Equal(view, gui.Control.getSearchFolderComboBox().Items[0]);
+            }
+            // Where no settings can be kept, the window opens with the defaults
+            using (Gui gui = new Gui("/dev/null/settings"))
+            {
+                Assert.Equal(4, gui.Control.getSearchFolderComboBox().Items.Count);
+                Assert.True(gui.Find<RadioButton>("rbSubfolders").Checked);
             }
         }
 
