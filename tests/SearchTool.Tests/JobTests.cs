@@ -45,7 +45,7 @@ namespace SearchTool.Tests
                 gui.Search(dirs);
                 Assert.Equal(new[] { "directory element", "view-private directory" }, gui.Column(1));
 
-                // A view-private file gone before the rows are made still leaves a row for each result
+                // Files gone before the rows are made (an element, a view-private file) still get their rows
                 gui.Search(view);
                 File.Delete(Path.Combine(view, "src", "hj.c"));
                 File.Delete(Path.Combine(view, "src", "vp.txt"));
