@@ -292,41 +292,41 @@ namespace CCToolWindow
 
             String pathName = "";
 
-            String type = pathName;
+            String type = "";
 
-            String state = pathName;
+            String state = "";
 
-            String viewTag = pathName;
+            String viewTag = "";
 
-            String coTime = pathName;
+            String coTime = "";
 
-            String activity = pathName;
+            String activity = "";
 
-            String coComment = pathName;
+            String coComment = "";
 
-            String coUser = pathName;
+            String coUser = "";
 
-            String predecessor = pathName;
+            String predecessor = "";
 
-            String masterReplica = pathName;
+            String masterReplica = "";
 
             bool isUcmFile = false;
 
-            bool isCheckedOut = isUcmFile;
+            bool isCheckedOut = false;
 
-            bool isVpnode = isCheckedOut;
+            bool isVpnode = false;
 
-            bool isElement = isVpnode;
+            bool isElement = false;
 
             try
             {
-                ccCacheElemList.GetCount(out int Count);
+                ccCacheElemList.GetCount(out int count);
 
-                ccCacheElemList.GetHeadPosition(out uint POSITION);
+                ccCacheElemList.GetHeadPosition(out uint position);
 
                 CcCacheElem ccCache;
 
-                for (int index = 0; index < Count; index++)
+                for (int index = 0; index < count; index++)
 
                 {
                     // Create new strings of zero length for each column that is to be displayed.
@@ -335,32 +335,32 @@ namespace CCToolWindow
 
                     pathName = "";
 
-                    type = pathName;
+                    type = "";
 
-                    state = pathName;
+                    state = "";
 
-                    viewTag = pathName;
+                    viewTag = "";
 
-                    coTime = pathName;
+                    coTime = "";
 
-                    activity = pathName;
+                    activity = "";
 
-                    coComment = pathName;
+                    coComment = "";
 
-                    coUser = pathName;
+                    coUser = "";
 
-                    predecessor = pathName;
+                    predecessor = "";
 
-                    masterReplica = pathName;
+                    masterReplica = "";
 
                     isUcmFile = false;
 
-                    isCheckedOut = isUcmFile;
+                    isCheckedOut = false;
 
-                    isVpnode = isCheckedOut;
+                    isVpnode = false;
 
-                    isElement = isVpnode;
-                    ccCacheElemList.GetNext(ref POSITION, out ccCache);
+                    isElement = false;
+                    ccCacheElemList.GetNext(ref position, out ccCache);
                     // Get the PATHNAME.
                     ccCache.GetPathname(out pathName);
 
@@ -643,20 +643,20 @@ namespace CCToolWindow
                     ArrayList columns = new ArrayList();
 
                     pathName = "";
-                    type = pathName;
-                    state = pathName;
-                    viewTag = pathName;
-                    coTime = pathName;
-                    activity = pathName;
-                    coComment = pathName;
-                    coUser = pathName;
-                    predecessor = pathName;
-                    masterReplica = pathName;
+                    type = "";
+                    state = "";
+                    viewTag = "";
+                    coTime = "";
+                    activity = "";
+                    coComment = "";
+                    coUser = "";
+                    predecessor = "";
+                    masterReplica = "";
 
                     isUcmFile = false;
-                    isCheckedOut = isUcmFile;
-                    isVpnode = isCheckedOut;
-                    isElement = isVpnode;
+                    isCheckedOut = false;
+                    isVpnode = false;
+                    isElement = false;
 
                     ccCacheElemList.GetNext(ref position, out CcCacheElem ccCache);
                     // Get the PATHNAME.
@@ -918,7 +918,7 @@ namespace CCToolWindow
             if (e.Column != prevClickedColumn)
             {
                 ListViewItemSorter = new ListViewItemComparerAscend(e.Column);
-                isAscending = true; ;
+                isAscending = true;
             }
             else
             {
