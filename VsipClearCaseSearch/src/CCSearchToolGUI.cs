@@ -364,7 +364,7 @@ namespace Vsip.ClearCaseSearch
 
                     for (int i = 0; i < allColumns.Length; i++)
                     {
-                        columnWidths[i] = 120;
+                        columnWidths[i] = CCListView.DEFAULT_COLUMN_WIDTH;
                     }
                     int count = 0;
                     while (!sr.EndOfStream)
@@ -378,7 +378,7 @@ namespace Vsip.ClearCaseSearch
                 {
                     for (int i = 0; i < allColumns.Length; i++)
                     {
-                        columnWidths[i] = 120; //Default to 120 every time
+                        columnWidths[i] = CCListView.DEFAULT_COLUMN_WIDTH; //Default every time
                     }
                 }
 
@@ -1123,27 +1123,27 @@ namespace Vsip.ClearCaseSearch
         private int getFolderOptions()
         {
             int level = 0;
-            if (rbNo.Checked)          { level = 1; }
-            else if (rbSubfolders.Checked) { level = 2; }
-            else if (rbAllFolders.Checked) { level = 4; }
-            else if (rbAllVOBs.Checked)    { level = 8; }
+            if (rbNo.Checked)          { level = (int)CCSearch.VSI_SEARCH_FOLDERS.SEARCH_NO_SUBFOLDERS; }
+            else if (rbSubfolders.Checked) { level = (int)CCSearch.VSI_SEARCH_FOLDERS.SEARCH_SUBFOLDERS; }
+            else if (rbAllFolders.Checked) { level = (int)CCSearch.VSI_SEARCH_FOLDERS.SEARCH_ALL_FOLDERS; }
+            else if (rbAllVOBs.Checked)    { level = (int)CCSearch.VSI_SEARCH_FOLDERS.SEARCH_ALL_VOBS; }
             return level;
         }
 
         private int getSearchType()
         {
             int searchType = 0;
-            if (cbCheckedOutFiles.Checked) { searchType |= 1; }
+            if (cbCheckedOutFiles.Checked) { searchType |= (int)CCSearch.VSI_SEARCH_TYPE.SEARCH_CHECKEDOUT; }
             if (cbHijackedFiles.Checked)
             {
                 if (ccSearch.isInsideSnaphotView(cmbSearchFolder.Text) || ccSearch.isInsideWANView(cmbSearchFolder.Text))
                 {
-                    searchType |= 2;
+                    searchType |= (int)CCSearch.VSI_SEARCH_TYPE.SEARCH_HIJACKED;
                 }
             }
 
                     
-            if (cbViewPrivateFiles.Checked) { searchType |= 4; }
+            if (cbViewPrivateFiles.Checked) { searchType |= (int)CCSearch.VSI_SEARCH_TYPE.SEARCH_VIEW_PRIVATE; }
             return searchType;
         }
 
@@ -1355,7 +1355,7 @@ namespace Vsip.ClearCaseSearch
             try
             {
                 int tmp = (int)displayedIndexes[e.OldDisplayIndex];
-                displayedIndexes[e.OldDisplayIndex] = (int)(displayedIndexes[e.NewDisplayIndex]);
+                displayedIndexes[e.OldDisplayIndex] = displayedIndexes[e.NewDisplayIndex];
                 displayedIndexes[e.NewDisplayIndex] = tmp;
                 lvResults.updateListViewColumns(allColumns, displayedIndexes);
                 if (lvResults.Items != null && lvResults.Items.Count > 0)
@@ -2228,19 +2228,14 @@ namespace Vsip.ClearCaseSearch
             {
                 base.OnRenderImageMargin(e);
                 Graphics g = e.Graphics;
-                var r = new Rectangle(Point.Empty, e.AffectedBounds.Size);
-                var c1 = Color.FromKnownColor(KnownColor.ControlLightLight);
-                var c2 = Color.FromKnownColor(KnownColor.ControlDark);
-
-                Brush b = new System.Drawing.Drawing2D.LinearGradientBrush(r, c1, c2,
-                    System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
-                try
+                Rectangle r = new Rectangle(Point.Empty, e.AffectedBounds.Size);
+                Color c1 = Color.FromKnownColor(KnownColor.ControlLightLight);
+                Color c2 = Color.FromKnownColor(KnownColor.ControlDark);
+                using (Brush b = new System.Drawing.Drawing2D.
+                  LinearGradientBrush(r, c1, c2,
+                    System.Drawing.Drawing2D.LinearGradientMode.Horizontal))
                 {
                     g.FillRectangle(b, r);
-                }
-                finally
-                {
-                    if (b != null) b.Dispose();
                 }
             }
             protected override void OnRenderItemCheck(ToolStripItemImageRenderEventArgs e)
