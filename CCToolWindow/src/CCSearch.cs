@@ -13,7 +13,6 @@ using System.IO;
 using System.Windows.Forms;
 using CcVsiInterfaces.Interop;
 using CcVsiSearchDefs.Interop;
-using ICcCacheElemList = CcVsiInterfaces.Interop.ICcCacheElemList;
 
 
 
@@ -190,16 +189,16 @@ namespace CCToolWindow
 			//get the first element of the results list(or last search)
 			CcCacheElem elem;
 			uint pos=0;
-			((ICcCacheElemList)ccCacheElemList).GetHeadPosition(out pos);
+			ccCacheElemList.GetHeadPosition(out pos);
 			// A head position of 0 means the list is empty, so there is nothing to judge by and
 			// the answer is false.
 			if(pos!=0)
 			{
-				((ICcCacheElemList)ccCacheElemList).GetNext(ref pos, out elem);
+				ccCacheElemList.GetNext(ref pos, out elem);
 				if(elem!=null)
 				{
 					string path="";
-					((ICcCacheElem)elem).GetPathname(out path);
+					elem.GetPathname(out path);
 					// An empty path, or a path outside a WAN view, gives false before the WAN
 					// utilities are asked.
 					if(path.Equals("") || !(isInsideWANView(path)))//do this only in case of wan views
@@ -279,18 +278,17 @@ namespace CCToolWindow
 			CcSearchCriteria searchCriteria=new CcSearchCriteriaClass();
 			int hr;
 			VSI_VIEW_INFO viewInfo = new VSI_VIEW_INFO();
-			int searchAdvancedOptions=advancedOptions;
 			try
 			{
 				// The shared list is emptied first, so an unsupported view type or a failure
 				// leaves no stale results from an earlier search.
 				if(ccCacheElemList!=null)
-					((ICcCacheElemList)ccCacheElemList).RemoveAll();
+					ccCacheElemList.RemoveAll();
 				// The path is trimmed before it goes into the criteria and into the view lookup,
 				// so leading or trailing spaces don't change the view found.
 				searchPath=searchPath.Trim();
 				searchCriteria.SetSearchType(searchType);
-				searchCriteria.SetAdvancedOptions(searchAdvancedOptions);
+				searchCriteria.SetAdvancedOptions(advancedOptions);
 				searchCriteria.SetAdditionalFolders(folderOptions);
 				searchCriteria.SetSearchPath(searchPath);
 				viewInfo.nRequestKind = (int) CC_REQUEST_KIND.CC_REQUEST_IS_ELEMENT;
@@ -305,11 +303,11 @@ namespace CCToolWindow
 					ICcSearch ccSearch = ccServices.GetWANSearchService;
 					if(null!=ccSearch)
 					{
-						CcVsiSearchDefs.Interop.ICcCacheElemList oldCacheElemList;
-						ccSearch.Search(searchCriteria,out oldCacheElemList);
+						CcVsiSearchDefs.Interop.ICcCacheElemList searchResults;
+						ccSearch.Search(searchCriteria,out searchResults);
 						// The search hands back its list through the search-defs interface, so it
 						// is cast to the services' cache type before it replaces the shared list.
-						ccCacheElemList = (CcCacheElemList)oldCacheElemList;
+						ccCacheElemList = (CcCacheElemList)searchResults;
 						ccServices.CacheElemList = ccCacheElemList;
 						// The view type is stored next to the list because importToIList reads it
 						// later to decide whether to show a reserved or unreserved suffix.
@@ -324,9 +322,9 @@ namespace CCToolWindow
 					ICcSearch ccSearch = ccServices.GetLANSearchService;
 					if(null!=ccServices.GetLANSearchService)
 					{
-						CcVsiSearchDefs.Interop.ICcCacheElemList oldCacheElemList;
-						ccSearch.Search(searchCriteria,out oldCacheElemList);						
-						ccCacheElemList = (CcCacheElemList)oldCacheElemList;
+						CcVsiSearchDefs.Interop.ICcCacheElemList searchResults;
+						ccSearch.Search(searchCriteria,out searchResults);						
+						ccCacheElemList = (CcCacheElemList)searchResults;
 						ccServices.CacheElemList = ccCacheElemList;
 						ccServices.ViewType = viewInfo.eViewType;
 						return true;
@@ -379,8 +377,8 @@ namespace CCToolWindow
 
 			int nCount;
 
-			((ICcCacheElemList)ccServices.CacheElemList).GetCount(out nCount);
-			((ICcCacheElemList)ccServices.CacheElemList).GetHeadPosition(out iPos);
+			ccServices.CacheElemList.GetCount(out nCount);
+			ccServices.CacheElemList.GetHeadPosition(out iPos);
 			// Walks exactly nCount items, and GetNext moves iPos forward on each pass; the count
 			// and the head position are both read from the same shared list.
 			for(int i=0;i<nCount;i++)
@@ -402,9 +400,9 @@ namespace CCToolWindow
 				isHijacked=false;
 				isUcmView=false;
 
-				((ICcCacheElemList)ccServices.CacheElemList).GetNext(ref iPos, out pEl);
-				((ICcCacheElem)pEl).GetPathname(out nodePath);
-				((ICcCacheElem)pEl).IsElement(out isElement, out hr);
+				ccServices.CacheElemList.GetNext(ref iPos, out pEl);
+				pEl.GetPathname(out nodePath);
+				pEl.IsElement(out isElement, out hr);
 				if (isElement)
 				{
 					if (Directory.Exists(nodePath))					
@@ -412,12 +410,12 @@ namespace CCToolWindow
 					else
 						nodeType = fileElementKind;
 
-					((ICcCacheElem)pEl).IsCheckedOut(out isCheckedOut, out  hr);
+					pEl.IsCheckedOut(out isCheckedOut, out  hr);
 					if (isCheckedOut == true)
 					{
-						((ICcCacheElem)pEl).GetCoComment(out coComment, out hr);
-						((ICcCacheElem)pEl).GetCoTime(out coTime, out hr);
-						((ICcCacheElem)pEl).GetCoUser(out coUser, out hr);
+						pEl.GetCoComment(out coComment, out hr);
+						pEl.GetCoTime(out coTime, out hr);
+						pEl.GetCoUser(out coUser, out hr);
 						// WAN rows show only the checked-out label; LAN rows append the reserved
 						// or unreserved label to it by string concatenation.
 						if(isWanView(ccServices.ViewType))
@@ -425,7 +423,7 @@ namespace CCToolWindow
 						else
 						{
 							bool isRes;
-							((ICcCacheElem)pEl).IsReserved(out isRes, out hr);
+							pEl.IsReserved(out isRes, out hr);
 							if(isRes)
 								nodeState = checkedout + reserved;
 							else
@@ -434,19 +432,19 @@ namespace CCToolWindow
 					}
 					else
 					{	
-						((ICcCacheElem)pEl).IsHijacked(out isHijacked, out hr);
+						pEl.IsHijacked(out isHijacked, out hr);
 						// Hijacking is asked about only when the element is not checked out;
 						// otherwise the state stays empty.
 						if (isHijacked == true)
 							nodeState = hijacked;
 					}					
-					((ICcCacheElem)pEl).IsUcmView(out isUcmView, out hr);
+					pEl.IsUcmView(out isUcmView, out hr);
 					// The activity is fetched only in UCM views; in other views that column stays
 					// empty.
 					if(isUcmView)
-						((ICcCacheElem)pEl).GetActivity(out activity, out hr);
-					((ICcCacheElem)pEl).GetPredIdstr(out predURN, out hr);
-					((ICcCacheElem)pEl).GetMasterReplica(out replicaName, out hr);
+						pEl.GetActivity(out activity, out hr);
+					pEl.GetPredIdstr(out predURN, out hr);
+					pEl.GetMasterReplica(out replicaName, out hr);
 				}
 				else
 				{
@@ -459,7 +457,7 @@ namespace CCToolWindow
 					// state and keep empty version and checkout columns.
 					nodeState = unAvailable;
 				}
-				((ICcCacheElem)pEl).GetViewTag(out tag, out hr);				
+				pEl.GetViewTag(out tag, out hr);				
 				// The column order is fixed: path, type, state, activity, tag, checkout time,
 				// predecessor, comment, replica, user.
 				String[] nodeDetails ={
@@ -480,7 +478,7 @@ namespace CCToolWindow
 				// The row object's IUnknown pointer is passed to Watch with the shared listener
 				// cookie; the cast goes through int, so the pointer value must fit in 32 bits.
 				uint pUnk = (uint)(int) System.Runtime.InteropServices.Marshal.GetIUnknownForObject(tempElem);
-				((ICcCacheElem)pEl).Watch(ccServices.ListenerCookie, pUnk);
+				pEl.Watch(ccServices.ListenerCookie, pUnk);
 			}
 		}
 

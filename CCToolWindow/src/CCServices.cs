@@ -171,7 +171,7 @@ namespace CCToolWindow
         public void setClearCaseServices(Microsoft.VisualStudio.OLE.Interop.IServiceProvider serviceProvider)
         {
             // setup for search services
-            IntPtr tmp = (IntPtr)0;
+            IntPtr tmp = IntPtr.Zero;
 
             // get the LAN search service from clearcase
             try
@@ -231,7 +231,7 @@ namespace CCToolWindow
             // Get the cache object
             try
             {
-                IntPtr tmpPtrForCache = (IntPtr)0;
+                IntPtr tmpPtrForCache = IntPtr.Zero;
                 serviceProvider.QueryService(
                     ref CCGuids.guidIClearCase,
                     ref CCGuids.guidICcCache,
@@ -249,7 +249,7 @@ namespace CCToolWindow
             // Get the element ops object from the clearcase service
             try
             {
-                IntPtr tmpPtr = (IntPtr)0;
+                IntPtr tmpPtr = IntPtr.Zero;
                 serviceProvider.QueryService(
                     ref CCGuids.guidIClearCase,
                     ref CCGuids.guidICcElmOps,
@@ -269,7 +269,7 @@ namespace CCToolWindow
             {
                 // The LAN and WAN base ops come from different services under the same interface
                 // GUID.
-                IntPtr tmpPtr = (IntPtr)0;
+                IntPtr tmpPtr = IntPtr.Zero;
                 serviceProvider.QueryService(
                     ref CCGuids.guidLanService,
                     ref CCGuids.guidICcBaseOps,
@@ -287,7 +287,7 @@ namespace CCToolWindow
             // Get the WAN base ops object for clearcase
             try
             {
-                IntPtr tmpPtr = (IntPtr)0;
+                IntPtr tmpPtr = IntPtr.Zero;
                 serviceProvider.QueryService(
                     ref CCGuids.guidWanService,
                     ref CCGuids.guidICcBaseOps,
@@ -305,7 +305,7 @@ namespace CCToolWindow
             // Get the WAN utils object
             try
             {
-                IntPtr tmpPtr = (IntPtr)0;
+                IntPtr tmpPtr = IntPtr.Zero;
                 // The WAN utils object is requested with the guidICcWebOps interface GUID and cast
                 // to ICcWanUtilsOps. If the returned object does not support that interface, the
                 // cast throws and the field keeps its earlier value.

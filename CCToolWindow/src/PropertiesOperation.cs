@@ -31,8 +31,7 @@ namespace CCToolWindow
 			ICcBaseOps objBaseOps = null;  // Object into which to describe
 
 			// Get the view information for the selected item
-			VSI_VIEW_INFO viewInfoTmp = new VSI_VIEW_INFO();
-			VSI_VIEW_INFO viewInfo = viewInfoTmp;
+			VSI_VIEW_INFO viewInfo = new VSI_VIEW_INFO();
 
 			// The request kind must be set before GetViewInfo, which receives the struct by ref
 			// and fills it in. Only bstrViewRoot is read afterwards.
@@ -56,7 +55,7 @@ namespace CCToolWindow
 				objBaseOps = ccServices.GetCTWANBaseOps;
 			}
 
-			objBaseOps.DescribeObject((string)viewInfo.bstrViewRoot,
+			objBaseOps.DescribeObject(viewInfo.bstrViewRoot,
 									   VSI_PROPOBJ_TYPE.VSI_PROPOBJ_FILE,
 									   pathname);
 		}
