@@ -44,7 +44,7 @@ namespace Vsip.ClearCaseSearch
                 // The resource ID correspond to the one defined in the resx file
                 // while the Index is the offset in the bitmap strip. Each image in
                 // the strip being 16x16.
-                this.BitmapResourceID = 300;
+                this.BitmapResourceID = VsPkg.bitmapResourceID;
                 this.BitmapIndex = 1;
 
                 control = new CCSearchToolGUI();

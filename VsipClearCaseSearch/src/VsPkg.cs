@@ -50,7 +50,7 @@ using CcVsiSearchDefs.Interop;
         //
         // Native image resource ID
         //
-        private const int bitmapResourceID = 300;
+        internal const int bitmapResourceID = 300;
 
         //
         // ClearCase VSI Search Service
