@@ -124,10 +124,10 @@ namespace CCToolWindow
                 }
             }
 
-            //WAN Search View - No version comment
+            //WAN Search View - no activity column
             for (int i = 0; i < 5; i++)
             {
-                if (i == 3)
+                if (i == CCListView.ACTIVITY)
                     continue;
                 if (!displayedColumnIndexesWAN.Contains(i))
                 {
