@@ -29,9 +29,7 @@ namespace CCToolWindow
 			for (int i = 0; i < filenames.Length; i++)
 			{
 				CcCacheElem ccElem = (CcCacheElem) selectedItemList[i];
-				string tmpString;
-				ccElem.GetPathname (out tmpString);
-				filenames [i] = tmpString;
+				ccElem.GetPathname(out filenames[i]);
 			}
 		}
 
